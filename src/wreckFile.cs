@@ -1,0 +1,154 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace Unit_Modder
+{
+    /// <summary>
+    /// Splits a wreck file into blocks, each running from a bracketed header line to the next line
+    /// that starts and ends with '}'.
+    /// </summary>
+    class wreckFile
+    {  
+        string fileName;
+        string wreckFileDetails;
+        string[] wreckFileLines;
+
+        /// <summary>
+        /// The array starts with one empty slot; if the file has no blocks, that null slot stays
+        /// and lookups or saves dereference it.
+        /// </summary>
+        wreck[] wrecks = new wreck[1];
+        int wreckCount = 0; 
+
+
+        public wreckFile(string file)
+        {
+            fileName = file;
+            initialise();           
+        }
+        /// <summary>
+        /// Given the wreck name , return the entire wreck 
+        /// Get the names from unit.getWreckInfo()
+        /// </summary>        
+        public wreck getWreck(string wreck)
+        {
+            if (wreck != null)
+            {
+                for (int i = 0; i < wrecks.Length; i++)
+                {
+                    // This is a case-insensitive substring match on the header, brackets included,
+                    // so the first block whose name contains the search text is returned.
+                    if (wrecks[i].getWreckName().ToLower().Contains(wreck.ToLower()))
+                        return wrecks[i];
+                }
+            }
+            return null;
+        }
+        public void saveWreckFile()
+        {
+            StreamWriter write = new StreamWriter(fileName, false);
+            foreach (wreck w in wrecks)
+            {
+                // Each block is trimmed and written on its own line, so text outside the blocks is
+                // not written back.
+                write.WriteLine(w.getWreckDetails().Trim()); 
+            }
+            write.Close();
+        }
+
+        public void setWreck(string details, string wreck)
+        {
+            for (int i = 0; i < wrecks.Length; i++)
+            {
+                // Unlike getWreck, every matching block is updated, not only the first.
+                if (wrecks[i].getWreckName().ToLower().Contains(wreck.ToLower()))
+                    wrecks[i].setWreckDetails(details); 
+            }         
+        }
+
+        private void initialise()
+        {
+            readWreckFile();
+            getWrecks(); 
+        }
+
+        private void readWreckFile()
+        {
+            StreamReader read = new StreamReader(fileName);
+            wreckFileDetails = read.ReadToEnd();
+            read.Close();
+            wreckFileLines = wreckFileDetails.Split('\n'); 
+        }
+
+        private void addWreckToArray(wreck w)
+        {
+            wreckCount++;
+            //Create Wrecks 
+            if (wrecks[0] == null)
+            {
+                wrecks[0] = w; 
+            }
+            else
+            {
+                // This grows the array by one on each add and copies the old entries ahead of the
+                // new one, so file order is kept; n blocks cost n copies.
+                wreck[] tempArray = wrecks;
+                wrecks = new wreck[wreckCount];
+                wrecks[wreckCount - 1] = w; 
+                tempArray.CopyTo(wrecks, 0); 
+            }           
+        }
+
+        //same structure as weapon 
+        /// <summary>
+        /// Loops through the entire array by taking the names, start -- stop 
+        /// and taking the substring of that range 
+        /// </summary> 
+        private void getWrecks()
+        {
+            bool wreckCheck = false;
+            bool endCheck = false; 
+            string wreckName = "";
+            int tempStart = 0;
+            int tempStop = 0; 
+  
+            for (int i = 0; i < wreckFileLines.Length; i++)
+            {
+                string currLine = wreckFileLines[i].Trim();
+                // A later header before any closing brace restarts the block, so the earlier
+                // header is dropped.
+                if (currLine.Contains("[") && currLine.Contains("]"))
+                {
+                    wreckCheck = true; 
+                    wreckName = currLine;
+                    tempStart = i; 
+                }
+                // A single closing line ends the block, so a wreck block with nested braces is cut
+                // at its first inner close.
+                if (currLine.StartsWith("}") && currLine.EndsWith("}"))
+                {
+                    tempStop = i; 
+                    endCheck = true; 
+                }
+                if (wreckCheck && endCheck)
+                {
+                    int length = tempStop + 1 - tempStart; 
+                    // A close seen before the current header gives a length of zero or less;
+                    // endCheck stays set, so the next header's block ends at that same old line
+                    // and is skipped too.
+                    if (length > 0)
+                    {
+                        string[] lineArray = new string[length]; 
+                        Array.Copy(wreckFileLines, tempStart, lineArray, 0, length);
+                        string arrayConversion = string.Join("\n", lineArray);
+                        wreck w = new wreck(wreckName.Trim(), arrayConversion); 
+                        addWreckToArray(w);
+                        wreckCheck = false;
+                        endCheck = false; 
+                    }
+                }
+            }
+        }
+    }
+}
