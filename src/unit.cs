@@ -124,9 +124,7 @@ namespace Unit_Modder
                 currLine = s;
                 tempString = currLine.Trim().ToLower();
 
-                // The count pass lowercases the line but the fill pass does not, so a line like
-                // "Weapon1=..." is counted here yet never filled, leaving a null slot at the end
-                // of the array.
+                // Both passes test the lowercased line, so "Weapon1=..." is read like "weapon1=...".
                 if (tempString.StartsWith("weapon"))
                 {
                     count++;
@@ -142,7 +140,7 @@ namespace Unit_Modder
                 currLine = s;
                 tempString = currLine.Trim();
 
-                if (tempString.StartsWith("weapon"))
+                if (tempString.ToLower().StartsWith("weapon"))
                 {
                     string[] lineArr = tempString.Split(new char[] { '=', ';' });
                     // The value is not trimmed, so "weapon1 = LASER;" stores " LASER".
