@@ -15,10 +15,9 @@ namespace Unit_Modder
         string[] weaponFileLines;
 
         /// <summary>
-        /// The array starts with one empty slot; with no blocks in the file, the null slot stays
-        /// and lookups or saves dereference it.
+        /// The array starts empty and grows by one for each block found.
         /// </summary>
-        weapon[] weapons = new weapon[1] ;
+        weapon[] weapons = new weapon[0] ;
         int weaponCount = 0;        
 
         public weaponFile(string file)
@@ -44,6 +43,9 @@ namespace Unit_Modder
 
         public void saveWeaponFile()
         {
+            // With no blocks found there is nothing to write, so the file is left as it is.
+            if (weaponCount == 0)
+                return;
             StreamWriter write = new StreamWriter(fileName, false);
             foreach (weapon w in weapons)
             {
@@ -73,9 +75,9 @@ namespace Unit_Modder
         {
             weaponCount++;   
             //Create weapons 
-            if (weapons[0] == null)
+            if (weapons.Length == 0)
             {
-                weapons[0] = w; 
+                weapons = new weapon[] { w }; 
             }
             else
             {

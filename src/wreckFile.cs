@@ -15,10 +15,9 @@ namespace Unit_Modder
         string[] wreckFileLines;
 
         /// <summary>
-        /// The array starts with one empty slot; if the file has no blocks, that null slot stays
-        /// and lookups or saves dereference it.
+        /// The array starts empty and grows by one for each block found.
         /// </summary>
-        wreck[] wrecks = new wreck[1];
+        wreck[] wrecks = new wreck[0];
         int wreckCount = 0; 
 
 
@@ -47,6 +46,9 @@ namespace Unit_Modder
         }
         public void saveWreckFile()
         {
+            // With no blocks found there is nothing to write, so the file is left as it is.
+            if (wreckCount == 0)
+                return;
             StreamWriter write = new StreamWriter(fileName, false);
             foreach (wreck w in wrecks)
             {
@@ -85,9 +87,9 @@ namespace Unit_Modder
         {
             wreckCount++;
             //Create Wrecks 
-            if (wrecks[0] == null)
+            if (wrecks.Length == 0)
             {
-                wrecks[0] = w; 
+                wrecks = new wreck[] { w }; 
             }
             else
             {

@@ -40,6 +40,19 @@ namespace Unit_Modder
         }
 
         [Fact]
+        public void SavingAFileWithNoBlocksLeavesItsText()
+        {
+            string file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "none.tdf");
+            string text = "[ARM_LASER]\n{\n\tname=Laser;\n}\n";
+            File.WriteAllText(file, text);
+            new weaponFile(file).saveWeaponFile();
+            Assert.Equal(text, File.ReadAllText(file));
+            File.WriteAllText(file, "no blocks\n");
+            new wreckFile(file).saveWreckFile();
+            Assert.Equal("no blocks\n", File.ReadAllText(file));
+        }
+
+        [Fact]
         public void UnitReadsWeaponNamesWhateverTheKeysCase()
         {
             string file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "u.fbi");
