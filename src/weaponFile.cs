@@ -60,9 +60,12 @@ namespace Unit_Modder
         {
             for (int i = 0; i < weapons.Length; i++)
             {
-                // Every matching block gets the same details, not just the first.
+                // Only the first matching block is set, the one getWeapon returns.
                 if (weapons[i].getName().ToLower().Contains(weapon.ToLower()))
-                    weapons[i].setDetails(details); 
+                {
+                    weapons[i].setDetails(details);
+                    return;
+                }
             }
         }
         private void initialize()

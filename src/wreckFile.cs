@@ -63,9 +63,12 @@ namespace Unit_Modder
         {
             for (int i = 0; i < wrecks.Length; i++)
             {
-                // Unlike getWreck, every matching block is updated, not only the first.
+                // Only the first matching block is set, the one getWreck returns.
                 if (wrecks[i].getWreckName().ToLower().Contains(wreck.ToLower()))
-                    wrecks[i].setWreckDetails(details); 
+                {
+                    wrecks[i].setWreckDetails(details);
+                    return;
+                }
             }         
         }
 
