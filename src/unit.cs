@@ -9,7 +9,7 @@ namespace Unit_Modder
     /// </summary>
     class unit
     {
-        string unitName; 
+        string fileName; 
         string fbiInfo;
         string wreckInfo;
 
@@ -21,7 +21,7 @@ namespace Unit_Modder
         /// </summary>
         public unit(string unitLocation)
         {
-            unitName = unitLocation;   
+            fileName = unitLocation;   
             initializeRead(); 
         }
 
@@ -74,7 +74,7 @@ namespace Unit_Modder
         /// </summary>
         private void readFbiInfo()
         {
-            StreamReader read = new System.IO.StreamReader(unitName);
+            StreamReader read = new System.IO.StreamReader(fileName);
             fbiInfo = read.ReadToEnd();
             read.Close();
             // Splitting on '\n' alone leaves a trailing '\r' on each line of a CRLF file; the
