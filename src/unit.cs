@@ -87,14 +87,12 @@ namespace Unit_Modder
         /// </summary>
         private void readWreckInfo()
         {
-            string currLine;
             string tempString;
             string[] lineArr;
             
             
-          foreach(string s in this.fbiLines)
+          foreach(string currLine in this.fbiLines)
           {
-              currLine = s;
               tempString = currLine.Trim().ToLower();
 
               // Every matching line overwrites the value, so the last corpse line wins; if none
@@ -117,11 +115,9 @@ namespace Unit_Modder
         private void readWeaponInfo()
         {
             int count = 0;
-            string currLine;
             string tempString;
-            foreach (string s in this.fbiLines)
+            foreach (string currLine in this.fbiLines)
             {
-                currLine = s;
                 tempString = currLine.Trim().ToLower();
 
                 // Both passes test the lowercased line, so "Weapon1=..." is read like "weapon1=...".
@@ -135,9 +131,8 @@ namespace Unit_Modder
             weaponInfo = new string[count];
                    
             int j = 0;           
-            foreach (string s in this.fbiLines)
+            foreach (string currLine in this.fbiLines)
             {
-                currLine = s;
                 tempString = currLine.Trim();
 
                 if (tempString.ToLower().StartsWith("weapon"))
