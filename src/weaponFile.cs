@@ -26,15 +26,15 @@ namespace Unit_Modder
             initialize();           
         }
 
-        public weapon getWeapon(string weapon)
+        public weapon getWeapon(string name)
         {
-            if (weapon != null)
+            if (name != null)
             {
                 for (int i = 0; i < weapons.Length; i++)
                 {
                     // This is a case-insensitive substring match, so searching "laser" returns the
                     // first block whose header contains it, such as "[ARM_LASER]".
-                    if (weapons[i].getName().ToLower().Contains(weapon.ToLower()))
+                    if (weapons[i].getName().ToLower().Contains(name.ToLower()))
                         return weapons[i];
                 }
             }
@@ -56,12 +56,12 @@ namespace Unit_Modder
             write.Close();
         }
 
-        public void setWeapon(string details, string weapon)
+        public void setWeapon(string details, string name)
         {
             for (int i = 0; i < weapons.Length; i++)
             {
                 // Only the first matching block is set, the one getWeapon returns.
-                if (weapons[i].getName().ToLower().Contains(weapon.ToLower()))
+                if (weapons[i].getName().ToLower().Contains(name.ToLower()))
                 {
                     weapons[i].setDetails(details);
                     return;
@@ -143,9 +143,9 @@ namespace Unit_Modder
                     {
                         string[] lineArray = new string[length]; 
                         Array.Copy(weaponFileLines, tempStart, lineArray, 0, length);
-                        string tempString = string.Join("\n", lineArray);
-                        weapon temp = new weapon(wepName.Trim(), tempString); 
-                        addWeaponToArray(temp);
+                        string details = string.Join("\n", lineArray);
+                        weapon w = new weapon(wepName.Trim(), details); 
+                        addWeaponToArray(w);
                         weaponCheck = false;
                         endCheck = false; 
                     }

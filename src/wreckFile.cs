@@ -30,15 +30,15 @@ namespace Unit_Modder
         /// Given the wreck name , return the entire wreck 
         /// Get the names from unit.getWreckInfo()
         /// </summary>        
-        public wreck getWreck(string wreck)
+        public wreck getWreck(string name)
         {
-            if (wreck != null)
+            if (name != null)
             {
                 for (int i = 0; i < wrecks.Length; i++)
                 {
                     // This is a case-insensitive substring match on the header, brackets included,
                     // so the first block whose name contains the search text is returned.
-                    if (wrecks[i].getWreckName().ToLower().Contains(wreck.ToLower()))
+                    if (wrecks[i].getWreckName().ToLower().Contains(name.ToLower()))
                         return wrecks[i];
                 }
             }
@@ -59,12 +59,12 @@ namespace Unit_Modder
             write.Close();
         }
 
-        public void setWreck(string details, string wreck)
+        public void setWreck(string details, string name)
         {
             for (int i = 0; i < wrecks.Length; i++)
             {
                 // Only the first matching block is set, the one getWreck returns.
-                if (wrecks[i].getWreckName().ToLower().Contains(wreck.ToLower()))
+                if (wrecks[i].getWreckName().ToLower().Contains(name.ToLower()))
                 {
                     wrecks[i].setWreckDetails(details);
                     return;
@@ -146,8 +146,8 @@ namespace Unit_Modder
                     {
                         string[] lineArray = new string[length]; 
                         Array.Copy(wreckFileLines, tempStart, lineArray, 0, length);
-                        string arrayConversion = string.Join("\n", lineArray);
-                        wreck w = new wreck(wreckName.Trim(), arrayConversion); 
+                        string details = string.Join("\n", lineArray);
+                        wreck w = new wreck(wreckName.Trim(), details); 
                         addWreckToArray(w);
                         wreckCheck = false;
                         endCheck = false; 
